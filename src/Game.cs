@@ -150,6 +150,8 @@ public class Game : MonoBehaviour
 	private void GameWon()
 	{
 		FullReset ();
+		bird.Reset();
+		cameraController.SwitchToModeSetVelocity();
 	}
 
 	public void CrateDisplaced()

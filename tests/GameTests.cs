@@ -82,6 +82,29 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AWinGivesAFullResetFromWhichANewGameIsPlayed()
+	{
+		Vector3[] starts = scene.crates.Select(c => c.transform.position).ToArray();
+		Shoot();
+		Engine.RunFrames(270);
+		for (int i = 0; i < 4; i++)
+		{
+			scene.PlaceCrate(i, 80 + i, -84, 90);
+		}
+		Engine.RunFrames(300);
+		Assert.StartsWith("www.studio-site.example\n\nYour score was 4\n\n", scene.splashText.text);
+		Assert.Equal(starts, scene.crates.Select(c => c.transform.position));
+		Assert.All(scene.crates, c => Assert.Equal(Color.white, c.GetComponent<SpriteRenderer>().color));
+		UtilityTests.AssertNear(new Vector2(0, 0), scene.bird.transform.position);
+		UtilityTests.AssertNear(new Vector3(0, 0, -10), scene.camera.transform.position);
+		Assert.Equal(5, scene.camera.orthographicSize);
+		LineRenderer aim = scene.bird.GetComponent<LineRenderer>();
+		Assert.Equal(2, (aim.GetPosition(1) - aim.GetPosition(0)).magnitude, 3);
+		Hold("Up", 50);
+		Assert.Equal(4, (aim.GetPosition(1) - aim.GetPosition(0)).magnitude, 3);
+	}
+
+	[Fact]
 	public void ABirdThatMovesUnderStuckDistanceInFourSecondsIsResting()
 	{
 		Bird bird = scene.bird.GetComponent<Bird>();
