@@ -78,10 +78,18 @@ public class GameScene
 	{
 		Vector3 view = camera.transform.position;
 		Vector3 at = bird.transform.position;
-		int triesShown = Enumerable.Range(0, 3).Count(i => tries.transform.GetChild(i).gameObject.activeSelf);
-		int red = crates.Count(c => c.GetComponent<SpriteRenderer>().color.Equals(Color.red));
 		return string.Format("t {0:F2} | camera ({1:F2}, {2:F2}) size {3:F1} | bird ({4:F2}, {5:F2}) | splash \"{6}\" | {7} | tries {8} | red {9}",
-			Time.time, view.x, view.y, camera.orthographicSize, at.x, at.y, splashText.text?.Replace("\n", " / "), scoreText.text, triesShown, red);
+			Time.time, view.x, view.y, camera.orthographicSize, at.x, at.y, splashText.text?.Replace("\n", " / "), scoreText.text, TriesShown().Count(shown => shown), CratesRed().Count(red => red));
+	}
+
+	public bool[] TriesShown()
+	{
+		return Enumerable.Range(0, 3).Select(i => tries.transform.GetChild(i).gameObject.activeSelf).ToArray();
+	}
+
+	public bool[] CratesRed()
+	{
+		return crates.Select(c => c.GetComponent<SpriteRenderer>().color.Equals(Color.red)).ToArray();
 	}
 
 	/// <summary>

@@ -45,7 +45,7 @@ public class GameTests
 		Assert.InRange(scene.camera.orthographicSize, 12, 12.21f);
 
 		Engine.RunFrames(200);
-		Assert.Equal(new[] { true, true, false }, TriesShown());
+		Assert.Equal(new[] { true, true, false }, scene.TriesShown());
 		Assert.Equal(ShortHelp, scene.splashText.text);
 		UtilityTests.AssertNear(new Vector2(0, 0), scene.bird.transform.position);
 		Assert.True(scene.bird.rigidbody2D.isKinematic);
@@ -63,7 +63,7 @@ public class GameTests
 		scene.PlaceCrate(1, 75.5f, -79.5f, 0);
 		scene.PlaceCrate(2, 77.1f, -80, 5);
 		Engine.RunFrames(1);
-		Assert.Equal(new[] { true, true, false, false }, scene.crates.Select(c => c.GetComponent<SpriteRenderer>().color.Equals(Color.red)));
+		Assert.Equal(new[] { true, true, false, false }, scene.CratesRed());
 		Assert.Equal("Score: 2", scene.scoreText.text);
 	}
 
@@ -74,7 +74,7 @@ public class GameTests
 		{
 			Shoot();
 			Engine.RunFrames(500);
-			Assert.Equal(Enumerable.Range(0, 3).Select(icon => miss == 4 || icon < 3 - miss), TriesShown());
+			Assert.Equal(Enumerable.Range(0, 3).Select(icon => miss == 4 || icon < 3 - miss), scene.TriesShown());
 		}
 		Assert.StartsWith("www.studio-site.example\n\nYour score was 0\n\n", scene.splashText.text);
 		Assert.Equal("Score: 0", scene.scoreText.text);
@@ -143,10 +143,5 @@ public class GameTests
 		Input.held.Add(button);
 		Engine.RunFrames(frames);
 		Input.held.Remove(button);
-	}
-
-	private bool[] TriesShown()
-	{
-		return Enumerable.Range(0, 3).Select(i => scene.tries.transform.GetChild(i).gameObject.activeSelf).ToArray();
 	}
 }
