@@ -209,9 +209,9 @@ public class Bird : MonoBehaviour
     private IEnumerator NotifyWhenOverRamp()
     {
         Debug.Log("Notify");
-        // Crate tracking starts only once the bird passes x 72.5, so the wait for crates to settle
-        // begins late.
-        while (transform.position.x < 72.5f)
+        // Crate tracking starts once the bird passes x 72.5, or stops or falls short of it, so the
+        // wait for crates to settle begins late.
+        while (transform.position.x < 72.5f && !rigidbody2D.IsSleeping() && transform.position.y >= -85f)
         {
             yield return null;
         }

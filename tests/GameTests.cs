@@ -55,6 +55,18 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AShotThatStopsShortOfTheCratesStillEndsInAMiss()
+	{
+		Shoot();
+		Engine.RunFrames(10);
+		// Stopped on the way, as a collision would leave it.
+		scene.bird.rigidbody2D.velocity = Vector2.zero;
+		Engine.RunFrames(250);
+		Assert.Equal(new[] { true, true, false }, scene.TriesShown());
+		UtilityTests.AssertNear(new Vector2(0, 0), scene.bird.transform.position);
+	}
+
+	[Fact]
 	public void CratesMovedOrTippedAfterTheBirdPassesTurnRedAndScore()
 	{
 		Shoot();
