@@ -67,9 +67,9 @@ public class Game : MonoBehaviour
 		// here.
 		if (!firstTime)
 		{
-            foreach (GameObject serializableObject in GameObject.FindGameObjectsWithTag("Crate"))
+            foreach (GameObject crateObject in GameObject.FindGameObjectsWithTag("Crate"))
 		    {
-                serializableObject.GetComponent<Crate>().Reset();
+                crateObject.GetComponent<Crate>().Reset();
 		    }
 		}
 		else
