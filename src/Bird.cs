@@ -46,7 +46,7 @@ public class Bird : MonoBehaviour
 		ghost.Initialise(transform.position);
 		gameController = gameControllerObject.GetComponent<Game>();
 		// Only the direction of the child marker is used; the speed comes from currentVel.
-		velDir =(Vector2) velDirObject.transform.localPosition.normalized;
+		velDir = velDirObject.transform.localPosition.normalized;
 		startAngle = rampObject.transform.rotation.eulerAngles.z;
 		currentAngle = startAngle;
         cameraController = Camera.main.GetComponent<CameraController>();
@@ -74,8 +74,6 @@ public class Bird : MonoBehaviour
 	public void FullReset()
 	{
 		lineRenderer.SetPosition (1, transform.position + lineZOffset);
-		// The zero is overwritten at once by startVel.
-		currentVel = 0;
 		currentVel = startVel;
 		currentAngle = startAngle;
 		rampObject.transform.rotation = Quaternion.Euler (0, 0, startAngle);

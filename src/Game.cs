@@ -158,7 +158,7 @@ public class Game : MonoBehaviour
 	{
 		cratesDisplacedThisRound++;
 		// The score shows earlier rounds plus crates knocked over in this round.
-		scoreText.text = "Score: " + (0 + cratesDisplaced + cratesDisplacedThisRound);
+		scoreText.text = "Score: " + (cratesDisplaced + cratesDisplacedThisRound);
 	}
 
 	public void CrateAsleep()
